@@ -1,0 +1,6 @@
+
+/// <summary>
+/// A computer army.
+/// </summary>
+public class GPlayerIA : GPlayer {
+}
