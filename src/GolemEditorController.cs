@@ -332,6 +332,8 @@ public class GolemEditorController : MonoBehaviour
 					} else {
 						panelNoMoney.SetActive (true);
 					}
+				} else if (part.GetComponentInParent<Slot> () != null && part.GetComponentInParent<Golem> () == golem.GetComponent<Golem> ()) {
+					SetSelectedSlotKey (part.GetComponentInParent<Slot> ().slotKey, true);
 				}
 			}
 		}

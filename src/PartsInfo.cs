@@ -53,15 +53,15 @@ public class PartsInfo
 
 		
 		new PartValue("head_1",	  new Slot.SlotKey[]{Slot.SlotKey.testa},   0,  100,   50,   0, 0,null),
-		new PartValue("head_2",	  new Slot.SlotKey[]{Slot.SlotKey.corpo},   0,  200,   60,   0, 0,null),
-		new PartValue("head_3",	  new Slot.SlotKey[]{Slot.SlotKey.corpo},   100,  1000,   70,   0, 0,null),
-		new PartValue("head_4",	  new Slot.SlotKey[]{Slot.SlotKey.corpo},   150,  2000,   80,   2, 0,null),
-		new PartValue("head_5",	  new Slot.SlotKey[]{Slot.SlotKey.corpo},   400,  7000,   90,   2, 0,null),
-		new PartValue("head_6",	  new Slot.SlotKey[]{Slot.SlotKey.corpo},   1000,  8000,  100,   2, 0,null),
-		new PartValue("head_7",	  new Slot.SlotKey[]{Slot.SlotKey.corpo},   6000,  15000, 110,   4, 0,null),
-		new PartValue("head_8",	  new Slot.SlotKey[]{Slot.SlotKey.corpo},   15000, 40000, 120,   4, 0,null),
-		new PartValue("head_9",	  new Slot.SlotKey[]{Slot.SlotKey.corpo},   25000, 90000, 150,   4, 0,null),
-		new PartValue("head_10",   new Slot.SlotKey[]{Slot.SlotKey.corpo},  45000,  120000, 200,   7, 0,null),
+		new PartValue("head_2",	  new Slot.SlotKey[]{Slot.SlotKey.testa},   0,  200,   60,   0, 0,null),
+		new PartValue("head_3",	  new Slot.SlotKey[]{Slot.SlotKey.testa},   100,  1000,   70,   0, 0,null),
+		new PartValue("head_4",	  new Slot.SlotKey[]{Slot.SlotKey.testa},   150,  2000,   80,   2, 0,null),
+		new PartValue("head_5",	  new Slot.SlotKey[]{Slot.SlotKey.testa},   400,  7000,   90,   2, 0,null),
+		new PartValue("head_6",	  new Slot.SlotKey[]{Slot.SlotKey.testa},   1000,  8000,  100,   2, 0,null),
+		new PartValue("head_7",	  new Slot.SlotKey[]{Slot.SlotKey.testa},   6000,  15000, 110,   4, 0,null),
+		new PartValue("head_8",	  new Slot.SlotKey[]{Slot.SlotKey.testa},   15000, 40000, 120,   4, 0,null),
+		new PartValue("head_9",	  new Slot.SlotKey[]{Slot.SlotKey.testa},   25000, 90000, 150,   4, 0,null),
+		new PartValue("head_10",   new Slot.SlotKey[]{Slot.SlotKey.testa},  45000,  120000, 200,   7, 0,null),
 
 		new PartValue("upperarm_1", avambracci,   0, 100,   5, 10, 0,null),
 		new PartValue("upperarm_2", avambracci,   0, 200,   5, 15, 0,null),
@@ -129,12 +129,10 @@ public class PartsInfo
 	[System.Serializable]
 	public class PartValue
 	{
-		/// <summary>
-		/// The slotKeys argument is not stored in any field.
-		/// </summary>
 		public PartValue(string partName, Slot.SlotKey[] slotKeys, float minScore, float cost, float hp, float damage, float speed, string effectName)
 		{
 			this.partName = partName;
+			this.slotKeys = slotKeys;
 			this.minScore = minScore;
 			this.cost = cost;
 			this.hp = hp;
@@ -146,6 +144,7 @@ public class PartsInfo
 
 		public string effectName;
 		public string partName;
+		public Slot.SlotKey[] slotKeys;
 		public float minScore;
 		public float cost;
 		public float hp;
