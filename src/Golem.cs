@@ -176,11 +176,8 @@ public class Golem : MonoBehaviour
                             this.status.hp += p2.GetComponent<Part>().partValue.hp;
                             this.status.speed += p2.GetComponent<Part>().partValue.speed;
                             this.status.damage += p2.GetComponent<Part>().partValue.damage;
-                            // value adds the running totals of hp, speed and damage after each
-                            // part, not that part's own stats, so earlier parts count again every
-                            // time. Two parts each giving hp 10, speed 0, damage 0 end with value
-                            // 10 + 20 = 30.
-                            this.status.value += this.status.hp + this.status.speed + this.status.damage;
+                            // value is the sum of each part's own hp, speed and damage.
+                            this.status.value += p2.partValue.hp + p2.partValue.speed + p2.partValue.damage;
                             this.status.cost += p2.GetComponent<Part>().partValue.cost;
                         }
                     }
@@ -636,8 +633,8 @@ public class Golem : MonoBehaviour
                             costNormalizePrivate = 20f;
                         }
                         this.gPlayer.status.credits += costNormalizePrivate;
-                        // Score is the victim's accumulated value divided by 50, so builds with
-                        // more parts score more than their stats alone suggest.
+                        // Score is the victim's value (its parts' hp, speed and damage) divided
+                        // by 50.
                         this.gPlayer.status.score += golem.status.value / 50f;
                     }
                 }

@@ -47,9 +47,9 @@ public class GolemMarker : MapMarker
 			marker.AddComponent <Image> ();
 
 			MapCanvasController mapCanvas = MapCanvasController.Instance;
-			// Without a map canvas, the golem object itself is destroyed, not only the marker.
+			// Without a map canvas, the marker just made is destroyed.
 			if (!mapCanvas) {
-				Destroy (this.gameObject);
+				Destroy (marker);
 				return;
 			}
 			marker.transform.SetParent (mapCanvas.MarkerGroup.MarkerGroupRect);

@@ -84,16 +84,16 @@ public class PvcLevelKillThemAll : PvcLevel {
 		}
 		iamdead = ArenaPvcController.instance.currentPlayer.GolemGos.Count == 0;
 
-		if(iawon)
+		if(iawon && !iamdead)
 		{
-			// The level counter goes up on a win, and the bonus shown uses the new level. Example:
-			// going from 4 to 5 shows 150 credits.
+			// The level counter goes up on a win, and the bonus given uses the new level. Example:
+			// going from 4 to 5 gives 150 credits.
 			GolemMaster.instance.status.pvcLevel++;
+			GolemMaster.instance.status.credits += GolemMaster.instance.status.pvcLevel*30;
 			endTextLevel = "Congrats! \nYou Won. \n Bonus: "+(GolemMaster.instance.status.pvcLevel*30).ToString("#,###")+" credits";
 
 		}
-		// If defeat is also true, its text overwrites the win text, but the level counter still
-		// went up.
+		// A defeat does not level up.
 		if(iamdead)
 		{
 			endTextLevel = "You have been defeated.\n Sorry :(";
@@ -138,7 +138,7 @@ public class PvcLevelKillThemAll : PvcLevel {
 		
 		
 		iaPlayer.GetComponent<GPlayerIA>().GolemGos = new HashSet<GameObject>();
-		iaPlayer.GetComponent<GPlayerIA>().initialPosition = FindRandomSpot();
+		iaPlayer.GetComponent<GPlayerIA>().initialPosition = position;
 		
 		GolemMaster.Status whatYouCanBuy = GolemMaster.Status.getDefaultStatus();
 		whatYouCanBuy.credits = nCrediti;

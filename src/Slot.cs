@@ -26,8 +26,9 @@ public class Slot : MonoBehaviour {
 		{
 			GameObject go = PartReporitory.instance.findPartByName(partName);
 
-			// Instances are created at the origin and not parented to the slot.
-			GameObject goInstantiated = Instantiate(go,Vector3.zero,Quaternion.identity) as GameObject;
+			// Instances are created at the slot's position and parented to it.
+			GameObject goInstantiated = Instantiate(go,this.transform.position,Quaternion.identity) as GameObject;
+			goInstantiated.transform.SetParent(this.transform);
 
 			// Right-side limbs are turned +90 degrees around x, all others -90 degrees.
 			if(slotKey == SlotKey.avambraccio_destro || slotKey == SlotKey.braccio_destro || slotKey == SlotKey.coscia_destra || slotKey == SlotKey.gamba_destra )
