@@ -103,9 +103,10 @@ namespace UnityEngine
             bool found = false;
             foreach (Collider c in Object.FindObjectsOfType<Collider>().Where(c => c.enabled))
             {
-                Vector3 scale = c.transform.lossyScale, size = c is BoxCollider box ? box.size : Vector3.one;
+                c.transform.World(out Vector3 center, out _, out Vector3 scale);
+                Vector3 size = c is BoxCollider box ? box.size : Vector3.one;
                 Vector3 half = new Vector3(System.Math.Abs(size.x * scale.x), System.Math.Abs(size.y * scale.y), System.Math.Abs(size.z * scale.z)) / 2;
-                Vector3 min = c.transform.position - half, max = c.transform.position + half;
+                Vector3 min = center - half, max = center + half;
                 float near = 0, far = float.PositiveInfinity;
                 bool inside = true;
                 for (int axis = 0; axis < 3; axis++)

@@ -269,26 +269,40 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
+        // The world position, rotation and scale, in one walk up the parents.
+        internal void World(out Vector3 pos, out Quaternion rot, out Vector3 scale)
+        {
+            pos = localPosition;
+            rot = localRotation;
+            scale = localScale;
+            if (parentTransform == null)
+                return;
+            parentTransform.World(out Vector3 p, out Quaternion r, out Vector3 s);
+            pos = p + r * Vector3.Scale(s, localPosition);
+            rot = r * localRotation;
+            scale = Vector3.Scale(s, localScale);
+        }
+
         public Vector3 position
         {
-            get => parent == null ? localPosition : parent.TransformPoint(localPosition);
+            get { World(out Vector3 p, out _, out _); return p; }
             set => localPosition = parent == null ? value : parent.InverseTransformPoint(value);
         }
 
         public Quaternion rotation
         {
-            get => parent == null ? localRotation : parent.rotation * localRotation;
+            get { World(out _, out Quaternion r, out _); return r; }
             set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
         }
 
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
+        public Vector3 lossyScale { get { World(out _, out _, out Vector3 s); return s; } }
 
-        public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
         {
-            Vector3 s = lossyScale, q = Quaternion.Inverse(rotation) * (p - position);
+            World(out Vector3 pos, out Quaternion r, out Vector3 s);
+            Vector3 q = Quaternion.Inverse(r) * (p - pos);
             return new Vector3(q.x / s.x, q.y / s.y, q.z / s.z);
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
