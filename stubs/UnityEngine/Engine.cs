@@ -18,6 +18,7 @@ namespace UnityEngine
         internal static readonly List<Object> pendingDestroys = new List<Object>();
         internal static string pendingScene;
         internal static int frame;
+        static bool endOfFramePhase;
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static Vector3 mousePosition;
         static bool mouseHeld;
@@ -59,8 +60,8 @@ namespace UnityEngine
             Application.isEditor = true;
         }
 
-        // One frame: Start for every new behaviour, Update, coroutines, LateUpdate, then the pending
-        // destroys and scene load.
+        // One frame: Start for every new behaviour, Update, coroutines, LateUpdate, the coroutines
+        // waiting for the end of the frame, then the pending destroys and scene load.
         public static void Step(float deltaTime)
         {
             frame++;
@@ -79,13 +80,10 @@ namespace UnityEngine
                 }
             foreach (MonoBehaviour b in Behaviours(true).Where(Runs))
                 Send(b, "Update");
-            foreach (Coroutine c in coroutines.ToList())
-                if (c.stopped || c.owner.destroyed || !c.owner.gameObject.live || !c.owner.gameObject.activeInHierarchy)
-                    coroutines.Remove(c);
-                else if (frame >= c.resumeFrame && Time.time >= c.resumeTime && !Advance(c))
-                    coroutines.Remove(c);
+            Resume(false);
             foreach (MonoBehaviour b in Behaviours(true).Where(Runs))
                 Send(b, "LateUpdate");
+            Resume(true);
             string scene = pendingScene;
             pendingScene = null;
             if (scene != null)
@@ -101,6 +99,18 @@ namespace UnityEngine
             components.RemoveAll(c => c.destroyed);
             if (scene != null)
                 scenes[scene]();
+        }
+
+        // The coroutines due now; those of an inactive or destroyed object end.
+        static void Resume(bool endOfFrame)
+        {
+            endOfFramePhase = endOfFrame;
+            foreach (Coroutine c in coroutines.ToList())
+                if (c.stopped || c.owner.destroyed || !c.owner.gameObject.live || !c.owner.gameObject.activeInHierarchy)
+                    coroutines.Remove(c);
+                else if (c.atEndOfFrame == endOfFrame && frame >= c.resumeFrame && Time.time >= c.resumeTime && !Advance(c))
+                    coroutines.Remove(c);
+            endOfFramePhase = false;
         }
 
         static List<MonoBehaviour> Behaviours(bool started) =>
@@ -140,7 +150,10 @@ namespace UnityEngine
                 Console.Error.WriteLine(e);
                 return false;
             }
-            c.resumeFrame = frame + 1;
+            // WaitForEndOfFrame resumes at the end of this frame, as in Unity; null and
+            // WaitForSeconds from the next frame on.
+            c.atEndOfFrame = c.routine.Current is WaitForEndOfFrame;
+            c.resumeFrame = c.atEndOfFrame && !endOfFramePhase ? frame : frame + 1;
             c.resumeTime = c.routine.Current is WaitForSeconds wait ? Time.time + wait.seconds : 0;
             return true;
         }

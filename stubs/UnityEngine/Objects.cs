@@ -222,7 +222,7 @@ namespace UnityEngine
     {
         internal IEnumerator routine;
         internal MonoBehaviour owner;
-        internal bool stopped;
+        internal bool stopped, atEndOfFrame;
         internal int resumeFrame;
         internal float resumeTime;
     }
