@@ -56,7 +56,7 @@ public abstract class Scenes
     {
         Open();
         Game.Command("scene ArenaPvc");
-        Assert.True(Until(() => PvcLevel.instance.initSpawnComplete, 200));
+        Assert.True(Until(() => PvcLevel.instance != null && PvcLevel.instance.initSpawnComplete, 200));
         Game.Frames(2);
         if (closeDialog)
             Game.Command("button Ok");
