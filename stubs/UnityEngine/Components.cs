@@ -1,7 +1,6 @@
 // A stand-in for the Unity engine written for this project, not Unity's code: the components, UI,
 // physics and input that the game's scripts use, with only the members they, the example and the
 // tests call. Nothing is rendered and there is no physics engine: Physics.Raycast alone is served.
-using System.Linq;
 using UnityEngine.Rendering;
 
 namespace UnityEngine
@@ -15,10 +14,7 @@ namespace UnityEngine
 
     public class Sprite : Object { }
 
-    public class Collider : Component
-    {
-        public bool enabled = true;
-    }
+    public class Collider : Component { }
 
     public class BoxCollider : Collider
     {
@@ -68,12 +64,11 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
 
         public static Camera main => FindObjectOfType<Camera>();
 
-        // Orthographic only: a ray along the camera's forward from the point under the pixel.
+        // An orthographic camera: a ray along the camera's forward from the point under the pixel.
         public Ray ScreenPointToRay(Vector3 pixel)
         {
             float unit = orthographicSize / (Screen.height / 2f);
@@ -101,7 +96,7 @@ namespace UnityEngine
         {
             hit = new RaycastHit { distance = maxDistance };
             bool found = false;
-            foreach (Collider c in Object.FindObjectsOfType<Collider>().Where(c => c.enabled))
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
             {
                 c.transform.World(out Vector3 center, out _, out Vector3 scale);
                 Vector3 size = c is BoxCollider box ? box.size : Vector3.one;

@@ -26,10 +26,6 @@ namespace UnityEngine
         public override bool Equals(object o) => ReferenceEquals(this, o);
         public override int GetHashCode() => base.GetHashCode();
 
-        public static Object Instantiate(Object original) => Instantiate<Object>(original);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Instantiate<Object>(original, position, rotation);
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original);
@@ -137,8 +133,6 @@ namespace UnityEngine
         internal bool prefab, keptOnLoad;
         internal bool live => !destroyed && !prefab;
         readonly Transform ownTransform;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
