@@ -9,11 +9,23 @@ public class ArenaTests : Scenes
 {
     static ArenaPvcController Arena_ => ArenaPvcController.instance;
 
-    // A point of the floor that no golem covers, that far from the given point.
-    static Vector3 FloorPoint(Vector3 from, float distance) => Enumerable.Range(0, 36)
-        .Select(i => from + new Vector3(MathF.Cos(i * 0.5f), 0, MathF.Sin(i * 0.5f)) * distance)
-        .First(p => Physics.Raycast(Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(p)), out RaycastHit hit)
-            && hit.collider.name == "Floor");
+    // The player's golem farthest from its army's centre, with the army behind it, and a
+    // point of the floor that far beyond it.
+    static Golem Outermost(float distance, out Vector3 point)
+    {
+        Golem[] mine = Golems(true);
+        Vector3 centre = mine.Aggregate(Vector3.zero, (s, g) => s + g.transform.position) / mine.Length;
+        Golem golem = mine.OrderBy(g => Vector3.Distance(g.transform.position, centre)).Last();
+        Vector3 from = golem.transform.position, outwards = (from - centre).normalized;
+        point = Enumerable.Range(0, 20).Select(i => from + Quaternion.Euler(0, (i % 2 * 2 - 1) * i * 10, 0) * outwards * distance)
+            .First(p => Physics.Raycast(Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(p)), out RaycastHit hit)
+                && hit.collider.name == "Floor");
+        return golem;
+    }
+
+    // The golem farthest from any other, so that a click on it hits it alone.
+    static Golem Loneliest(Golem[] golems) => golems.OrderBy(g => Object.FindObjectsOfType<Golem>()
+        .Where(o => o != g).Min(o => Vector3.Distance(o.transform.position, g.transform.position))).Last();
 
     [Fact]
     public void LevelStartsWithThePlayersArmyAndThreeComputerArmiesAtTheirPlaces()
@@ -47,10 +59,10 @@ public class ArenaTests : Scenes
     public void PlayerSelectsGolemsAndOrdersThemToAPointOrAnEnemy()
     {
         Arena();
-        Golem walker = Golems(true)[0], attacker = Golems(true)[1], enemy = Golems(false)[0];
+        Golem walker = Outermost(5, out Vector3 point), enemy = Loneliest(Golems(false));
+        Golem attacker = Loneliest(Golems(true).Where(g => g != walker).ToArray());
         Click(walker.transform.position);
         Assert.True(walker.isSelectet);
-        Vector3 point = FloorPoint(walker.transform.position, 5);
         Click(point);
         Assert.Equal(point, Arena_.currentPlayer.signal.transform.position);
         Assert.True(Arena_.currentPlayer.signal.activeSelf);
@@ -163,11 +175,9 @@ public class ArenaTests : Scenes
         Assert.True(line.enabled);
         Assert.Equal(3.5f, Vector3.Distance(line.positions[1], CameraTarget.instance.transform.position), 3);
 
-        Golem[] mine = Golems(true);
-        Vector3 centre = mine.Aggregate(Vector3.zero, (s, g) => s + g.transform.position) / mine.Length;
-        Golem walker = mine.OrderBy(g => Vector3.Distance(g.transform.position, centre)).Last();
+        Golem walker = Outermost(6, out Vector3 point);
         Vector3 start = walker.transform.position;
-        walker.SetExplicitTarget(start + (start - centre).normalized * 6);
+        walker.SetExplicitTarget(point);
         Game.Frames(25);
         float slow = Vector3.Distance(start, walker.transform.position);
         Game.Command("speed 3");
