@@ -29,7 +29,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original);
-            Transform t = copy is GameObject g ? g.transform : ((Component)(Object)copy).transform;
+            Transform t = Owner(copy).transform;
             t.position = position;
             t.rotation = rotation;
             return copy;
@@ -39,7 +39,7 @@ namespace UnityEngine
         // copied tree point at the copies.
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = original is GameObject g ? g : ((Component)(Object)original).gameObject;
+            GameObject source = Owner(original);
             var map = new Dictionary<Object, Object>();
             GameObject copy = Copy(source, map);
             copy.name = source.name + "(Clone)";
@@ -48,6 +48,8 @@ namespace UnityEngine
                     CopyFields(from, (Component)pair.Value, map);
             return (T)map[original];
         }
+
+        static GameObject Owner(Object o) => o is GameObject g ? g : ((Component)o).gameObject;
 
         static GameObject Copy(GameObject source, Dictionary<Object, Object> map)
         {
@@ -109,7 +111,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object o)
         {
-            Transform t = o is GameObject g ? g.transform : ((Component)o).transform;
+            Transform t = Owner(o).transform;
             while (t.parent != null)
                 t = t.parent;
             t.gameObject.keptOnLoad = true;
@@ -117,7 +119,7 @@ namespace UnityEngine
 
         // Live components on active scene objects, in creation order.
         public static T[] FindObjectsOfType<T>() where T : Object =>
-            Engine.components.Where(c => c is T && c.gameObject.live && c.gameObject.activeInHierarchy).Cast<T>().ToArray();
+            Engine.components.Where(c => c is T && !c.destroyed && c.gameObject.live && c.gameObject.activeInHierarchy).Cast<T>().ToArray();
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
     }
