@@ -245,12 +245,16 @@ public static class Game
                 case "click": return Drag(Point(w[1], w[2]), Point(w[1], w[2]), 0);
                 case "drag": return Drag(Point(w[1], w[2]), Point(w[3], w[4]), 5);
                 case "button": return Press(w[1]);
-                case "speed": ArenaPvcController.instance.speedMultiplier = float.Parse(w[1], CultureInfo.InvariantCulture); return "";
+                case "speed":
+                    if (ArenaPvcController.instance == null)
+                        return "no arena is open\n";
+                    ArenaPvcController.instance.speedMultiplier = float.Parse(w[1], CultureInfo.InvariantCulture);
+                    return "";
                 case "scene": SceneManager.LoadScene(w[1]); Frames(1); return "";
                 case "show": return Show();
             }
         }
-        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is NullReferenceException)
+        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
         {
             return "cannot do: " + line + "\n";
         }
