@@ -116,15 +116,15 @@ public class Golem : MonoBehaviour
 
     public void SetStatus(Status status)
     {
-        Part[] laserTrails = this.gameObject.transform.GetComponentsInChildren<Part>();
+        Part[] oldParts = this.gameObject.transform.GetComponentsInChildren<Part>();
 
         //remove all parts
-        foreach (Part laserTrail in laserTrails)
+        foreach (Part oldPart in oldParts)
         {
             // DestroyImmediate is used so the old parts are gone before the slots are searched and
             // filled again in this same call. A deferred Destroy would leave them in place until
             // the end of the frame.
-            DestroyImmediate(laserTrail.gameObject);
+            DestroyImmediate(oldPart.gameObject);
         }
 
         // recreate parts
@@ -223,15 +223,15 @@ public class Golem : MonoBehaviour
             for (int i = 0; i < num; i++)
             {
                 GameObject child = s.transform.GetChild(i).gameObject;
-                Part grc = child.GetComponent<Part>();
-                if (grc != null)
+                Part part = child.GetComponent<Part>();
+                if (part != null)
                 {
                     PartSlotPair psp = new PartSlotPair();
                     // Instantiate adds "(Clone)" to the object name. Removing it lets SetStatus
                     // find the part in PartReporitory by name again.
-                    psp.partname = grc.gameObject.name.Replace("(Clone)", string.Empty);
+                    psp.partname = part.gameObject.name.Replace("(Clone)", string.Empty);
                     psp.slotkey = s.slotKey;
-                    psp.color = grc.color;
+                    psp.color = part.color;
                     this.status.partSlotPairs.Add(psp);
                 }
             }
@@ -290,8 +290,8 @@ public class Golem : MonoBehaviour
             // between 0 and 150000 degrees per second, so the wandering motion is jittery.
             speed -= Random.value * speed;
 
-            float roomspeed = 150000f;
-            roomspeed -= Random.value * roomspeed;
+            float turnSpeed = 150000f;
+            turnSpeed -= Random.value * turnSpeed;
 
             if (vialibera)
             {
@@ -300,7 +300,7 @@ public class Golem : MonoBehaviour
             else
             {
                 //pathinding: pretty dangerous
-                transform.Rotate(Vector3.up * roomspeed * Time.deltaTime * direction, Space.World);
+                transform.Rotate(Vector3.up * turnSpeed * Time.deltaTime * direction, Space.World);
             }
         }
 
@@ -627,12 +627,12 @@ public class Golem : MonoBehaviour
                     {
                         // Reward is the victim's cost divided by 500, with a floor of 20 credits.
                         // A golem costing 3000 gives 20, one costing 15000 gives 30.
-                        var costNormalizePrivate = golem.status.cost / 500f;
-                        if (costNormalizePrivate < 20f)
+                        var reward = golem.status.cost / 500f;
+                        if (reward < 20f)
                         {
-                            costNormalizePrivate = 20f;
+                            reward = 20f;
                         }
-                        this.gPlayer.status.credits += costNormalizePrivate;
+                        this.gPlayer.status.credits += reward;
                         // Score is the victim's value (its parts' hp, speed and damage) divided
                         // by 50.
                         this.gPlayer.status.score += golem.status.value / 50f;
