@@ -173,12 +173,12 @@ public class Golem : MonoBehaviour
                             {
                                 p2.transform.localScale = new Vector3(1, 1, -1);
                             }
-                            this.status.hp += p2.GetComponent<Part>().partValue.hp;
-                            this.status.speed += p2.GetComponent<Part>().partValue.speed;
-                            this.status.damage += p2.GetComponent<Part>().partValue.damage;
+                            this.status.hp += p2.partValue.hp;
+                            this.status.speed += p2.partValue.speed;
+                            this.status.damage += p2.partValue.damage;
                             // value is the sum of each part's own hp, speed and damage.
                             this.status.value += p2.partValue.hp + p2.partValue.speed + p2.partValue.damage;
-                            this.status.cost += p2.GetComponent<Part>().partValue.cost;
+                            this.status.cost += p2.partValue.cost;
                         }
                     }
                 }
@@ -219,8 +219,7 @@ public class Golem : MonoBehaviour
         foreach (Slot s in slots)
         {
             //prendo il figlio del cubo di slot e prendo il part
-            int num = s.transform.childCount;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < s.transform.childCount; i++)
             {
                 GameObject child = s.transform.GetChild(i).gameObject;
                 Part part = child.GetComponent<Part>();
@@ -320,13 +319,11 @@ public class Golem : MonoBehaviour
             // creates the renderer, and later frames set its end points.
             if (this.gPlayer == ArenaPvcController.instance.currentPlayer)
             {
-                LineRenderer targeted = null;
-                targeted = this.gameObject.GetComponent<LineRenderer>();
+                LineRenderer targeted = this.gameObject.GetComponent<LineRenderer>();
 
-                if (this.gameObject.GetComponent<LineRenderer>() == null)
+                if (targeted == null)
                 {
-                    this.gameObject.AddComponent<LineRenderer>();
-                    targeted = this.gameObject.GetComponent<LineRenderer>();
+                    targeted = this.gameObject.AddComponent<LineRenderer>();
                     targeted.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
                     targeted.receiveShadows = false;
                     targeted.SetPositions(new[] { this.transform.position, CameraTarget.instance.transform.position });
@@ -407,8 +404,8 @@ public class Golem : MonoBehaviour
         this.runtimeHp -= damage;
 
         // cancel attack
-        this.gameObject.GetComponent<Golem>().explicitTarget = Vector3.zero;
-        this.gameObject.GetComponent<Golem>().implicitTarget = Vector3.zero;
+        this.explicitTarget = Vector3.zero;
+        this.implicitTarget = Vector3.zero;
 
         if (this.runtimeHp <= 0)
         {
