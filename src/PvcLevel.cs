@@ -145,14 +145,14 @@ public class PvcLevel : MonoBehaviour {
 
 		List<GameObject> signals = ArenaPvcController.instance.signals;
 
-		GameObject player1 = (GameObject) Object.Instantiate(this.GPlayerPrefab);
+		GameObject player1 = Object.Instantiate(this.GPlayerPrefab);
 		
 		ArenaPvcController.instance.currentPlayer = player1.GetComponent<GPlayerHuman>();
 		
 		
 		player1.GetComponent<GPlayerHuman>().GolemGos = new HashSet<GameObject>();
 		player1.GetComponent<GPlayerHuman>().initialPosition = position;
-		player1.GetComponent<GPlayerHuman>().signal = (GameObject) Object.Instantiate(signals[0]);
+		player1.GetComponent<GPlayerHuman>().signal = Object.Instantiate(signals[0]);
 		player1.GetComponent<GPlayerHuman>().signal.SetActive(false); 
 		
 		GolemMaster.Status statutes = player1.GetComponent<GPlayerHuman>().status 
@@ -161,7 +161,7 @@ public class PvcLevel : MonoBehaviour {
 		for(int i = 0; i<statutes.golemStatuses.Count;i++)
 		{
 			
-			GameObject golem = (GameObject) Object.Instantiate(ApplicationSession.instance.golemPrefab);
+			GameObject golem = Object.Instantiate(ApplicationSession.instance.golemPrefab);
 			Golem.Status golem_status = statutes.golemStatuses[i];
 			golem.GetComponent<Golem>().SetStatus(golem_status);
 			// Each golem lands within 2.5 units of the centre on x and z, facing a random flat
@@ -179,7 +179,7 @@ public class PvcLevel : MonoBehaviour {
 			golem.transform.localScale = Vector3.one * 0.2f;
 			
 			player1.GetComponent<GPlayerHuman>().GolemGos.Add(golem);
-			GameObject signal2 = (GameObject) Object.Instantiate(signals[0]);
+			GameObject signal2 = Object.Instantiate(signals[0]);
 			signal2.transform.SetParent(golem.transform);
 			signal2.transform.localScale = Vector3.one * 0.3f;
 			signal2.transform.localPosition = Vector3.zero;

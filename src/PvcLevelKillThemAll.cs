@@ -126,7 +126,7 @@ public class PvcLevelKillThemAll : PvcLevel {
 		
 		List<GameObject> signals = ArenaPvcController.instance.signals;
 		
-		GameObject GS = (GameObject) Object.Instantiate(signals[colorIdx]);
+		GameObject GS = Object.Instantiate(signals[colorIdx]);
 		
 		int level = GolemMaster.instance.status.pvcLevel;
 		
@@ -134,7 +134,7 @@ public class PvcLevelKillThemAll : PvcLevel {
 		int nCrediti = level*creditsXlevel;
 
 
-		GameObject iaPlayer = (GameObject) Object.Instantiate(this.GPlayerIAPrefab);
+		GameObject iaPlayer = Object.Instantiate(this.GPlayerIAPrefab);
 		
 		
 		iaPlayer.GetComponent<GPlayerIA>().GolemGos = new HashSet<GameObject>();
@@ -150,7 +150,7 @@ public class PvcLevelKillThemAll : PvcLevel {
 		for(int i = 0; i<whatYouCanBuy.golemStatuses.Count;i++)
 		{
 			
-			GameObject golem = (GameObject) Object.Instantiate(ApplicationSession.instance.golemPrefab);
+			GameObject golem = Object.Instantiate(ApplicationSession.instance.golemPrefab);
 			Golem.Status golem_status = whatYouCanBuy.golemStatuses[i];
 			golem.GetComponent<Golem>().SetStatus(golem_status);
 			golem.transform.localPosition = new Vector3((0.5f-Random.value)*rad ,0 , (0.5f-Random.value)*rad)
@@ -171,7 +171,7 @@ public class PvcLevelKillThemAll : PvcLevel {
 
 			iaPlayer.GetComponent<GPlayerIA>().GolemGos.Add(golem);
 			
-			GameObject signal2 = (GameObject) Object.Instantiate(signals[colorIdx]);
+			GameObject signal2 = Object.Instantiate(signals[colorIdx]);
 			
 			signal2.transform.SetParent(golem.transform);
 			

@@ -27,7 +27,7 @@ public class Slot : MonoBehaviour {
 			GameObject go = PartReporitory.instance.findPartByName(partName);
 
 			// Instances are created at the slot's position and parented to it.
-			GameObject goInstantiated = Instantiate(go,this.transform.position,Quaternion.identity) as GameObject;
+			GameObject goInstantiated = Instantiate(go,this.transform.position,Quaternion.identity);
 			goInstantiated.transform.SetParent(this.transform);
 
 			// Right-side limbs are turned +90 degrees around x, all others -90 degrees.
