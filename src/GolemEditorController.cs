@@ -41,7 +41,7 @@ public class GolemEditorController : MonoBehaviour
 		panelInfoPartWeared.SetActive (false);
 		golemInitialized = false;
 		// Gravity is turned off so the displayed golem stays in place while it is edited.
-		golem.GetComponent<Golem> ().GetComponent<Rigidbody> ().useGravity = false;
+		golem.GetComponent<Rigidbody> ().useGravity = false;
 	}
 	/// <summary>
 	/// Recolours the chooser parts and then rebuilds the list, so affordable entries take the new
@@ -119,21 +119,21 @@ public class GolemEditorController : MonoBehaviour
 		}
 
 	
-		Part component = golem.GetComponent<Golem> ().findPartBySlotKey (selectedSlotKey);
+		Part wornPart = golem.GetComponent<Golem> ().findPartBySlotKey (selectedSlotKey);
 		
 		// The worn part's cost counts toward the budget because wearing a replacement refunds it.
 		// With 100 credits and a worn part costing 300, a part costing 400 is affordable.
 		float money = GolemMaster.instance.status.credits;
-		if (component != null) {
-			money += component.partValue.cost;
-			print ("current part is" + component.partValue.partName);
+		if (wornPart != null) {
+			money += wornPart.partValue.cost;
+			print ("current part is" + wornPart.partValue.partName);
 			panelInfoPartWeared.SetActive (true);
 			string text = "<size=20>Current Part</size> <size=14>\n cost: "
-                          + component.partValue.cost.ToString ("##,##0")
-                          + "\t damage: " + component.partValue.damage.ToString ("##,##0")
-                          + "\n effects: " + component.partValue.effectName
-                          + "\t speed: " + component.partValue.speed.ToString ("##,##0")
-                          + "\n hp: " + component.partValue.hp.ToString ("##,##0")
+                          + wornPart.partValue.cost.ToString ("##,##0")
+                          + "\t damage: " + wornPart.partValue.damage.ToString ("##,##0")
+                          + "\n effects: " + wornPart.partValue.effectName
+                          + "\t speed: " + wornPart.partValue.speed.ToString ("##,##0")
+                          + "\n hp: " + wornPart.partValue.hp.ToString ("##,##0")
                           + " </size>";
 			
 			panelInfoPartWeared.GetComponentInChildren<Text> ().text = text;
@@ -143,41 +143,40 @@ public class GolemEditorController : MonoBehaviour
 
 		}
 		panelInfoPartSelected.SetActive (false);
-		PartReporitory instance = PartReporitory.instance;
-		int j2 = 0;
-		foreach (Part prefab in instance.parts) {
+		int index = 0;
+		foreach (Part prefab in PartReporitory.instance.parts) {
 			if (prefab != null && prefab.slotKeys.Contains (slotKey)) {
 				// A part needing a higher score shows as a spinning placeholder labelled with that
 				// score. It has no Part, so clicks ignore it.
-				if (prefab.GetComponent<Part> ().partValue.minScore > GolemMaster.instance.status.score) {
+				if (prefab.partValue.minScore > GolemMaster.instance.status.score) {
 					GameObject go = Instantiate (misteriousPartPrefab);
 					go.transform.SetParent (partChooser.transform);
 					go.transform.localScale = new Vector3 (.75f, .75f, .75f);
 					// Entries are spaced 3 units apart along x in repository order. Locked and
-					// unlocked entries share the j2 counter.
-					go.transform.localPosition = new Vector3 (j2 * 3, 0, 0);
-					GameObject go2 = Instantiate (PanelInfoInPartChooserPrefab);
-					go2.transform.SetParent (canvasWorldSpace.transform);
-					PanelInfoInPartChooserBehaviour panelbehav = go2.GetComponent<PanelInfoInPartChooserBehaviour> ();
+					// unlocked entries share the index counter.
+					go.transform.localPosition = new Vector3 (index * 3, 0, 0);
+					GameObject infoPanel = Instantiate (PanelInfoInPartChooserPrefab);
+					infoPanel.transform.SetParent (canvasWorldSpace.transform);
+					PanelInfoInPartChooserBehaviour panelbehav = infoPanel.GetComponent<PanelInfoInPartChooserBehaviour> ();
 					panelbehav.relativeTo = go.gameObject;
 
-					panelbehav.costText.text = "score " + prefab.GetComponent<Part> ().partValue.minScore.ToString ("##,##0   ");
+					panelbehav.costText.text = "score " + prefab.partValue.minScore.ToString ("##,##0   ");
 					panelbehav.costText.fontSize = 70;
 				} else {
 
 					Part part = Instantiate (prefab);
 					part.transform.SetParent (partChooser.transform);
 					part.transform.localScale = new Vector3 (.75f, .75f, .75f);
-					part.transform.localPosition = new Vector3 (j2 * 3, 0, 0);
+					part.transform.localPosition = new Vector3 (index * 3, 0, 0);
 					part.transform.localEulerAngles = new Vector3 (0, 0, -90);
 					// The enlarged collider makes the scaled-down part easier to hit with the
 					// click raycast in Update.
 					part.GetComponent<BoxCollider> ().size = Vector3.one * 2.5f;
-					part.GetComponent<Part> ().partValue = prefab.partValue;
+					part.partValue = prefab.partValue;
 
-					GameObject go2 = Instantiate (PanelInfoInPartChooserPrefab);
-					go2.transform.SetParent (canvasWorldSpace.transform);
-					PanelInfoInPartChooserBehaviour panelbehav = go2.GetComponent<PanelInfoInPartChooserBehaviour> ();
+					GameObject infoPanel = Instantiate (PanelInfoInPartChooserPrefab);
+					infoPanel.transform.SetParent (canvasWorldSpace.transform);
+					PanelInfoInPartChooserBehaviour panelbehav = infoPanel.GetComponent<PanelInfoInPartChooserBehaviour> ();
 					panelbehav.relativeTo = part.gameObject;
 					panelbehav.costText.text = part.partValue.cost.ToString ("   ##,##0   ");
 
@@ -198,13 +197,13 @@ public class GolemEditorController : MonoBehaviour
 					}
 				
 				}
-				j2++;
+				index++;
 			}
 
 		}
 		// The chooser is scrolled to the worn part only when one exists.
-		if (component != null)
-			StartCoroutine (goToPart (component.gameObject, reposition));
+		if (wornPart != null)
+			StartCoroutine (goToPart (wornPart.gameObject, reposition));
 	}
 
 	/// <summary>
@@ -230,10 +229,10 @@ public class GolemEditorController : MonoBehaviour
 		bool translated = !reposition;
 		
 		while (!translated) {
-			Vector3 localPosition = thePart.transform.position;
-			if ((localPosition.x) > 3) {
+			Vector3 position = thePart.transform.position;
+			if (position.x > 3) {
 				partchooser.transform.Translate (Vector3.left * Time.deltaTime * 33, Space.World);
-			} else if ((localPosition.x) < 2) {
+			} else if (position.x < 2) {
 				partchooser.transform.Translate (Vector3.right * Time.deltaTime * 33, Space.World);
 			} else {
 				translated = true;
@@ -293,12 +292,12 @@ public class GolemEditorController : MonoBehaviour
 				return;
 			}
 		
-			ButtonColor[] components = FindObjectsOfType<ButtonColor> ();
+			ButtonColor[] buttons = FindObjectsOfType<ButtonColor> ();
 			int j = 0;
-			foreach (ButtonColor component in components) {
+			foreach (ButtonColor button in buttons) {
 				// Buttons take the session colours in the order FindObjectsOfType returns them, so
 				// there must be at least as many colours as buttons.
-				component.gameObject.GetComponent<Image> ().color = ApplicationSession.instance.colors [j];
+				button.gameObject.GetComponent<Image> ().color = ApplicationSession.instance.colors [j];
 				j++;
 			}
 	
@@ -319,13 +318,13 @@ public class GolemEditorController : MonoBehaviour
 					if (part.GetComponent<Part> ().affordable) {
 						panelInfoPartSelected.SetActive (true);
 						selectedPartGo = part;
-						Part component2 = part.GetComponent<Part> ();
+						Part selectedPart = part.GetComponent<Part> ();
 						string text = "<size=20>Selected Part</size> <size=14>\n cost: "
-                             + component2.partValue.cost.ToString ("##,##0")
-                             + "\t damage: " + component2.partValue.damage.ToString ("##,##0")
-                             + "\n effects: " + component2.partValue.effectName
-                             + "\t speed: " + component2.partValue.speed.ToString ("##,##0")
-                             + "\n hp: " + component2.partValue.hp.ToString ("##,##0")
+                             + selectedPart.partValue.cost.ToString ("##,##0")
+                             + "\t damage: " + selectedPart.partValue.damage.ToString ("##,##0")
+                             + "\n effects: " + selectedPart.partValue.effectName
+                             + "\t speed: " + selectedPart.partValue.speed.ToString ("##,##0")
+                             + "\n hp: " + selectedPart.partValue.hp.ToString ("##,##0")
                              + " </size>";
 
 						panelInfoPartSelected.GetComponentInChildren<Text> ().text = text;
