@@ -28,10 +28,10 @@ public class GolemMarker : MapMarker
 		if (ArenaPvcController.instance.initComplete == false)
 			return;
 
-		Golem component = this.gameObject.GetComponent<Golem> ();
+		Golem golem = this.gameObject.GetComponent<Golem> ();
 		// Waits until the golem has a player. assigned keeps the marker from being created twice.
-		if (!assigned && component.gPlayer != null) {
-			if (component.gPlayer != ArenaPvcController.instance.currentPlayer ) {
+		if (!assigned && golem.gPlayer != null) {
+			if (golem.gPlayer != ArenaPvcController.instance.currentPlayer ) {
 				markerSprite = RedMarker;
 			} else {
 				markerSprite = GreenMarker;

@@ -25,22 +25,22 @@ public class GolemMaster : MonoBehaviour {
 		public static Golem.Status CreateDefaultGolemStatus ()
 		{
 
-			Golem.Status status2 = new Golem.Status ();
-			status2.partSlotPairs = new List<Golem.PartSlotPair> ();
+			Golem.Status golemStatus = new Golem.Status ();
+			golemStatus.partSlotPairs = new List<Golem.PartSlotPair> ();
 
 
-			status2.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.avambraccio_destro,  "upperarm_1",Color.blue));
-			status2.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.avambraccio_sinistro,"upperarm_1", Color.blue ));
-			status2.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.braccio_destro,     "forearm_1",Color.blue ));
-			status2.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.braccio_sinistro,       "forearm_1", Color.blue));
-			status2.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.corpo,    "body_1", Color.blue));
-			status2.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.coscia_destra,     "upperleg_1"  , Color.blue));
-			status2.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.coscia_sinistra,    "upperleg_1", Color.blue ));
-			status2.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.gamba_destra,         "foreleg_1", Color.blue ));
-			status2.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.gamba_sinistra,  "foreleg_1", Color.blue ));
-			status2.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.testa,       "head_1", Color.blue));
+			golemStatus.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.avambraccio_destro,  "upperarm_1",Color.blue));
+			golemStatus.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.avambraccio_sinistro,"upperarm_1", Color.blue ));
+			golemStatus.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.braccio_destro,     "forearm_1",Color.blue ));
+			golemStatus.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.braccio_sinistro,       "forearm_1", Color.blue));
+			golemStatus.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.corpo,    "body_1", Color.blue));
+			golemStatus.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.coscia_destra,     "upperleg_1"  , Color.blue));
+			golemStatus.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.coscia_sinistra,    "upperleg_1", Color.blue ));
+			golemStatus.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.gamba_destra,         "foreleg_1", Color.blue ));
+			golemStatus.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.gamba_sinistra,  "foreleg_1", Color.blue ));
+			golemStatus.partSlotPairs.Add (new Golem.PartSlotPair (Slot.SlotKey.testa,       "head_1", Color.blue));
 			
-			return status2;
+			return golemStatus;
 		}
 		/// <summary>
 		/// A new game has level 1, 2500 credits, score 0 and 15 default golems.
@@ -55,8 +55,8 @@ public class GolemMaster : MonoBehaviour {
 
 			defaultStatus.golemStatuses = new List<Golem.Status> ();
 			for (int i = 0; i < 15; i++) {
-				Golem.Status status2 = CreateDefaultGolemStatus ();
-				defaultStatus.golemStatuses.Add (status2);
+				Golem.Status golemStatus = CreateDefaultGolemStatus ();
+				defaultStatus.golemStatuses.Add (golemStatus);
 			}
 			return defaultStatus;
 		}
