@@ -64,8 +64,6 @@ public class PartChooser : MonoBehaviour {
 			if(Input.GetMouseButtonDown(0))
 			{
 				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition); 
-				
-				ray = Camera.main.ScreenPointToRay(Input.mousePosition); 
 				RaycastHit hit;
 				Physics.Raycast(ray, out hit, Mathf.Infinity);
 				

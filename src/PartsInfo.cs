@@ -138,7 +138,6 @@ public class PartsInfo
 			this.hp = hp;
 			this.damage = damage;
 			this.speed = speed;
-			this.minScore = minScore;
 			this.effectName = effectName;
 		}
 
