@@ -58,9 +58,8 @@ public class PvcLevelKillThemAll : PvcLevel {
 	public override bool isLevelFinished ()
 	{
 
-		bool iawon = false;
+		bool iwon = false;
 		bool iamdead=false;
-		bool timeout = false;
 		Golem[] allGolems = FindObjectsOfType<Golem>();
 		// A timeout ends the level at once, without checking win or defeat.
 		if(ArenaPvcController.instance.timeLeft<=0)
@@ -70,21 +69,21 @@ public class PvcLevelKillThemAll : PvcLevel {
 		}
 
 		//io ho vinto?
-		iawon = true;
+		iwon = true;
 
 		// The player wins when no surviving golem belongs to anyone else.
 		foreach(Golem fg in allGolems)
 		{
 			if(fg.gPlayer != ArenaPvcController.instance.currentPlayer)
 			{
-				iawon=false;
+				iwon=false;
 
 				break;
 			}
 		}
 		iamdead = ArenaPvcController.instance.currentPlayer.GolemGos.Count == 0;
 
-		if(iawon && !iamdead)
+		if(iwon && !iamdead)
 		{
 			// The level counter goes up on a win, and the bonus given uses the new level. Example:
 			// going from 4 to 5 gives 150 credits.
@@ -98,7 +97,7 @@ public class PvcLevelKillThemAll : PvcLevel {
 		{
 			endTextLevel = "You have been defeated.\n Sorry :(";
 		}
-		return iawon || timeout || iamdead;
+		return iwon || iamdead;
 
 	}
 	public override string getEndTextLevel()
